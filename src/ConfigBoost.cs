@@ -1,6 +1,5 @@
 using GFramework;
 using FileHelpers;
-using GB.Localization;
 
 /// <summary>
 /// One tab-separated row per boost. The first line is a header and is skipped, and field order is

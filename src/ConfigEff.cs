@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GFramework;
 using FileHelpers;
-using GB.Localization;
 
 [DelimitedRecord("\t")]
 [IgnoreFirst(1)]

@@ -1,7 +1,6 @@
 using UnityEngine;
 using GFramework;
 using FileHelpers;
-using GB.Localization;
 using RProject;
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using RObject;
 using RProject;
 
 

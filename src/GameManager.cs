@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using RCore.Common;
 using RProject;
-using P31.Framework.UI;
 using UnityEngine;
 
 public class GameManager : SingletonMono<GameManager>

@@ -1,7 +1,5 @@
 using UnityEngine;
 using RProject;
-using RProject.Native.Wrapper;
-using RProject.Common;
 /// <summary>
 /// Drives the goalkeeper through a status machine: SetStatus records the state, reports it to
 /// GameManager and starts the matching animation, while Update moves the keeper each frame for that

@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using FileHelpers;
-using RJson;
-using RData;
-using RObject;
 using RProject;
-using Boomlagoon.JSON;
 
 /// <summary>
 /// Lane-based player state machine: SetStatus records the status, notifies GameManager, then

@@ -1,4 +1,3 @@
-using RObject;
 using RProject;
 using UnityEngine;
 

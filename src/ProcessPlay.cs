@@ -6,7 +6,7 @@ using UnityEngine;
 public class ProcessPlay : MonoBehaviour
 {
     public StadiumManager stadiumManager;
-    public EnemyManager enemyManager;
+    public TeamBController enemyManager;
 
     public PlayerMain player;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using RProject;
-using RProject.Native.Wrapper;
-using RProject.Common;
 /// <summary>
 /// Referee that awards points once for a close pass and can drop into a fall and card sequence.
 /// </summary>

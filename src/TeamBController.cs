@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using RProject;
-using RProject.Common;
 
-using HedgehogTeam.EasyTouch;
 /// <summary>
 /// Spawns the opposing side for each mission from pooled prefabs and tracks them in teamBSpawned
 /// for pausing and clearing.
