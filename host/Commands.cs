@@ -1,0 +1,140 @@
+// The host's typed commands: wait, key, click, drag, show, quit. Each runs engine frames; the
+// game's results come from its own code.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using RProject;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Commands
+{
+    /// <summary>Runs one command line; false once the program should end.</summary>
+    public static bool Run(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#")) return true;
+        switch (words[0])
+        {
+            case "wait":
+                Wait(Number(words[1]));
+                break;
+            case "key":
+                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                Engine.Frame();
+                break;
+            case "click":
+                Click(words[1], words[2]);
+                break;
+            case "drag":
+                Drag(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4])));
+                break;
+            case "show":
+                Console.Write(Show());
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("Unknown command: " + words[0]);
+                break;
+        }
+        return !Engine.quitRequested;
+    }
+
+    static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
+
+    public static void Wait(float seconds)
+    {
+        int frames = (int)Math.Round(seconds / Engine.step);
+        for (int i = 0; i < frames && !Engine.quitRequested; i++) Engine.Frame();
+    }
+
+    /// <summary>As a button does: the named active object becomes the selected one and the method
+    /// runs on the first component of it or its parents that has it.</summary>
+    public static void Click(string objectName, string method)
+    {
+        GameObject target = GameObject.Find(objectName);
+        if (target == null)
+        {
+            Console.WriteLine("No active object named " + objectName);
+            return;
+        }
+        UICamera.selectedObject = target;
+        for (Transform t = target.transform; t != null; t = t.parent)
+            foreach (Component c in t.gameObject.GetComponents<Component>())
+            {
+                MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                if (m == null) continue;
+                m.Invoke(c, null);
+                Engine.Frame();
+                return;
+            }
+        Console.WriteLine("No method " + method + " on " + objectName + " or its parents");
+    }
+
+    /// <summary>A finger down, then a drag one step a frame, raising the finger events and
+    /// OnDrag on the hovered UI object.</summary>
+    public static void Drag(Vector2 from, Vector2 to, int steps = 8)
+    {
+        UICamera.hoveredObject = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.layer == LayerMask.NameToLayer("UI")
+            && g.GetComponents<Collider>().Any(c => c.enabled));
+        FingerGestures.RaiseFingerDown(from);
+        FingerGestures.RaiseDragBegin(from, from);
+        Engine.Frame();
+        Vector2 last = from;
+        for (int i = 1; i <= steps; i++)
+        {
+            Vector2 pos = from + (to - from) * ((float)i / steps);
+            FingerGestures.RaiseDragMove(pos, pos - last);
+            if (UICamera.hoveredObject != null) UICamera.hoveredObject.SendMessage("OnDrag", pos - last);
+            last = pos;
+            Engine.Frame();
+        }
+        FingerGestures.RaiseDragEnd(to);
+        UICamera.hoveredObject = null;
+        Engine.Frame();
+    }
+
+    static string Screen(Vector3 world)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(world);
+        return p.z > 0 ? $"screen {p.x:F0} {p.y:F0}" : "behind the camera";
+    }
+
+    static int Lane(float x) => (int)Math.Round(x / RDefine.LANE_WIDTH);
+
+    /// <summary>The screen in text: screens, texts, notice, status, player, what lies ahead.</summary>
+    public static string Show()
+    {
+        StringBuilder s = new StringBuilder();
+        GameManager game = GameManager.instance;
+        GuiManager gui = GuiManager.instance;
+        List<string> screens = gui.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.GetComponent<RectTransform>() != null)
+            .Select(t => t.name.Replace("(Clone)", "")).ToList();
+        s.AppendLine("== Screens: " + (screens.Count == 0 ? "none" : string.Join(", ", screens)));
+        foreach (Text text in gui.GetComponentsInChildren<Text>().Concat(NoticeViewController.instance.GetComponentsInChildren<Text>()))
+            if (!string.IsNullOrEmpty(text.text)) s.AppendLine($"  {text.name}: {text.text}");
+        List<string> buttons = gui.GetComponentsInChildren<UILabel>().Concat(NoticeViewController.instance.GetComponentsInChildren<UILabel>())
+            .Select(b => b.text).ToList();
+        s.AppendLine("  Buttons: " + string.Join(", ", buttons));
+        foreach (Toggle toggle in gui.GetComponentsInChildren<Toggle>()) s.AppendLine($"  {toggle.name}: {(toggle.isOn ? "on" : "off")}");
+        if (NoticeViewController.instance.guiAll.activeSelf) s.AppendLine("  (notice open)");
+        s.AppendLine($"Status: {game.currentStatus}  Score: {gui.mainUIController.GetPlayerScore()}  Time left: {gui.mainUIController.timePlayGame:F0}s");
+        PlayerController player = game.mainCharacterController.playerController;
+        Vector3 p = player.transform.position;
+        s.AppendLine($"Player: lane {player.currentLane}, {player.currentStatus}, distance {p.z:F1}, {Screen(p + Vector3.up)}");
+        foreach (CharacterController c in game.teamBController.teamBSpawned.Where(c => c.gameObject.activeInHierarchy))
+            s.AppendLine($"  {c.name.Replace("(Clone)", "")}: lane {Lane(c.transform.position.x)}, {c.transform.position.z - p.z:F1} ahead, {Screen(c.transform.position + Vector3.up)}");
+        foreach (ObstructionObjectController o in game.obstructionController.obstructionObjectSpawned.Where(o => o.gameObject.activeInHierarchy))
+            s.AppendLine($"  {o.name.Replace("(Clone)", "")}: lane {Lane(o.transform.position.x)}, {o.transform.position.z - p.z:F1} ahead, {Screen(o.transform.position)}");
+        foreach (ItemObjectController item in game.itemController.itemObjectController.Where(i => i.gameObject.activeInHierarchy))
+            s.AppendLine($"  {item.name}: x {item.transform.position.x:F1}, {item.transform.position.z - p.z:F1} ahead, {Screen(item.transform.position)}");
+        GoalController goal = game.teamBController.goalController;
+        s.AppendLine($"Goal: {goal.transform.position.z - p.z:F1} ahead, mouth centre {Screen(goal.transform.position + new Vector3(0, 1.2f, -1))}");
+        return s.ToString();
+    }
+}
