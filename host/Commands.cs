@@ -63,6 +63,8 @@ public static class Commands
             Console.WriteLine("No active object named " + objectName);
             return;
         }
+        // A tap lands in a later frame than the one that opened its screen.
+        Engine.Frame();
         UICamera.selectedObject = target;
         for (Transform t = target.transform; t != null; t = t.parent)
             foreach (Component c in t.gameObject.GetComponents<Component>())
@@ -121,6 +123,8 @@ public static class Commands
         List<string> buttons = gui.GetComponentsInChildren<UILabel>().Concat(NoticeViewController.instance.GetComponentsInChildren<UILabel>())
             .Select(b => b.text).ToList();
         s.AppendLine("  Buttons: " + string.Join(", ", buttons));
+        foreach (Image image in gui.GetComponentsInChildren<Image>().Where(i => i.sprite != null))
+            s.AppendLine($"  {image.name}: [{image.sprite.name}]" + (image.fillAmount < 1 ? $" filled {image.fillAmount:P0}" : ""));
         foreach (Toggle toggle in gui.GetComponentsInChildren<Toggle>()) s.AppendLine($"  {toggle.name}: {(toggle.isOn ? "on" : "off")}");
         if (NoticeViewController.instance.guiAll.activeSelf) s.AppendLine("  (notice open)");
         s.AppendLine($"Status: {game.currentStatus}  Score: {gui.mainUIController.GetPlayerScore()}  Time left: {gui.mainUIController.timePlayGame:F0}s");

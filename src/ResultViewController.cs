@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Holoville.HOTween;
 using UnityEngine;
 using UnityEngine.UI;
 using RProject;
@@ -139,6 +140,8 @@ public class ResultViewController : MonoBehaviour
             goX2.SetActive(false);
         }
         lbFinalScore.text = GameManager.instance.currentScore.ToString();           
+        // The cup counts up from curScore to the final score, one UpdateUI per step.
+        HOTween.To(this, 2f, new TweenParms().Prop("curScore", (float)GameManager.instance.currentScore).OnUpdate(UpdateUI));
     }
 
     /// <summary>

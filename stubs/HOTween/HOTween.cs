@@ -15,6 +15,7 @@ namespace Holoville.HOTween
         internal readonly List<KeyValuePair<string, object>> props = new List<KeyValuePair<string, object>>();
         internal EaseType ease = EaseType.EaseOutSine;
         internal Action onComplete;
+        internal Action onUpdate;
 
         public TweenParms Prop(string propertyName, object endValue)
         {
@@ -25,6 +26,12 @@ namespace Holoville.HOTween
         public TweenParms Ease(EaseType easeType)
         {
             ease = easeType;
+            return this;
+        }
+
+        public TweenParms OnUpdate(Action callback)
+        {
+            onUpdate = callback;
             return this;
         }
 
@@ -97,6 +104,7 @@ namespace Holoville.HOTween
                 }
                 tweener.elapsed = Math.Min(tweener.duration, tweener.elapsed + dt);
                 tweener.Apply();
+                tweener.parms.onUpdate?.Invoke();
                 if (tweener.elapsed < tweener.duration) continue;
                 tweener.isComplete = true;
                 running.Remove(tweener);

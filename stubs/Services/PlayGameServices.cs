@@ -8,7 +8,6 @@ public static class PlayGameServices
 {
     static bool signedIn;
     static readonly List<string> unlocked = new List<string>();
-    static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
 
     static PlayGameServices()
     {
@@ -16,7 +15,6 @@ public static class PlayGameServices
         {
             signedIn = false;
             unlocked.Clear();
-            scores.Clear();
         };
     }
 
@@ -37,11 +35,6 @@ public static class PlayGameServices
     public static void showAchievements() =>
         Console.WriteLine("Game services: achievements [" + string.Join(", ", unlocked) + "]");
 
-    public static void submitScore(string leaderboardId, long score)
-    {
-        if (!scores.TryGetValue(leaderboardId, out long best) || score > best) scores[leaderboardId] = score;
-    }
-
     public static void showLeaderboard(string leaderboardId) =>
-        Console.WriteLine("Game services: leaderboard " + leaderboardId + " best " + (scores.TryGetValue(leaderboardId, out long s) ? s : 0));
+        Console.WriteLine("Game services: leaderboard " + leaderboardId + " shown");
 }

@@ -22,6 +22,12 @@ namespace UnityEngine.UI
     public class Toggle : Behaviour
     {
         public bool isOn;
+
+        /// <summary>A tap flips the toggle, as the engine's input does.</summary>
+        public void OnPointerClick()
+        {
+            isOn = !isOn;
+        }
     }
 
     public class Slider : Behaviour
