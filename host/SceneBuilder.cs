@@ -161,15 +161,15 @@ public static class SceneBuilder
         ball.maxSpeed = 30;
         ball.minSpeed = 15;
         ball.distance = 20;
-        ball.obj = Obj("BallMesh", ballObject.transform, 0, 0.25f, 0.6f, "Ball");
+        ball.obj = Obj("BallMesh", ballObject.transform, 0, 0.25f, 0, "Ball");
         List<AnimationClip> ballClips = new List<AnimationClip>();
         foreach (string name in new[] { "Chay_01", "Thatvong_01", "QuaTrai_01", "QuaPhai_01", "Bidonnga_01_Phai", "Truotte_01",
             "Dungtrongtai_01", "DunglainhinTT_01", "Sut_01", "Sut_02", "Sut_03", "Sut_04", "Sut_05" })
             ballClips.Add(Clip("Player01@Player01_" + name, 0.8f, name == "Chay_01"));
         ball.anim = Anim(ballObject, ballClips.ToArray());
         GameObject skin = Obj("Player@Player_skin", ballObject.transform, 0, 0, 0, "Ball");
-        ball.myCollider = Box(skin, new Vector3(0, 0.25f, 0.6f), new Vector3(0.4f, 0.4f, 0.4f), false);
-        Body(skin, true);
+        ball.myCollider = Box(skin, new Vector3(0, 0.25f, 0), new Vector3(0.4f, 0.4f, 0.4f), false);
+        Body(skin, true).mass = 3;
         ball.ballForwardEvent = skin.AddComponent<BallForwardEvent>();
         ball.ballForwardEvent.ballController = ball;
         player.ballController = ball;
@@ -264,7 +264,7 @@ public static class SceneBuilder
             "Chupgiuaphai_01", "Chupgocduoitrai_01", "Chupsatdat_01", "Chupgocduoiphai_01", "Thang_01", "Thang_02", "Thua_01", "Thua_02" })
             keeperClips.Add(Clip("GoalKeeper01_" + dive, 1, false));
         keeper.anim = Anim(keeperObject, keeperClips.ToArray());
-        Box(Obj("KeeperBody", keeperObject.transform, 0, 0, 0, "GoalKeeper"), new Vector3(0, 1, 0), new Vector3(1.2f, 2, 0.6f), false);
+        Box(Obj("KeeperBody", keeperObject.transform, 0, 0, 0, "GoalKeeper"), new Vector3(0, 0.9f, 0), new Vector3(1.2f, 1.8f, 0.6f), false);
         goal.goalKeeperController = keeper;
 
         GameObject detect = Obj("DetectBall", goalObject.transform, 0, 0, -4);

@@ -33,4 +33,46 @@ public static class Play
     }
 
     public static GameManager Game => GameManager.instance;
+
+    /// <summary>Runs frames until the condition holds; fails after the given game seconds.</summary>
+    public static void Until(Func<bool> condition, float seconds = 30)
+    {
+        for (float t = 0; !condition(); t += Engine.step)
+        {
+            Assert.True(t < seconds, "timed out");
+            Engine.Frame();
+        }
+    }
+
+    /// <summary>A game past the tutorial on the given mission, running from the first frame.</summary>
+    /// <summary>After Start: past the tutorial, through the shop (with the given commands there),
+    /// into the given mission.</summary>
+    public static void Mission(int mission, params string[] inShop)
+    {
+        Game.userData.isTutorialDone = true;
+        Do("click Play PlayClick");
+        Do(inShop);
+        Do("click Play PlayClick");
+        NextMission(mission);
+    }
+
+    /// <summary>Loads the given mission when the next one loads, and runs until it runs.</summary>
+    public static void NextMission(int mission)
+    {
+        Until(() => Game.currentStatus == RProject.GameStatus.LoadMission);
+        Game.mission = mission;
+        Until(() => Game.currentStatus == RProject.GameStatus.Run);
+    }
+
+    /// <summary>Waits for the kick, then drags from the player to the goal-mouth point (x, y).</summary>
+    public static string Kick(float x, float y)
+    {
+        Until(() => Player.currentStatus == RProject.PlayerStatus.Kick);
+        Do("wait 0.5");
+        UnityEngine.Vector3 from = UnityEngine.Camera.main.WorldToScreenPoint(Player.transform.position + UnityEngine.Vector3.up);
+        UnityEngine.Vector3 to = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(x, y, SceneBuilder.GoalZ - 1));
+        return Do($"drag {from.x:F0} {from.y:F0} {to.x:F0} {to.y:F0}");
+    }
+
+    public static PlayerController Player => Game.mainCharacterController.playerController;
 }

@@ -102,6 +102,7 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        const float bounce = 0.3f;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         static Physics() { Engine.Cleared += () => touching.Clear(); }
@@ -163,19 +164,32 @@ namespace UnityEngine
             {
                 if (body.isKinematic) continue;
                 if (body.useGravity) body.velocity += gravity * dt;
-                Vector3 before = body.position;
-                body.position = before + body.velocity * dt;
                 List<Collider> own = colliders.Where(c => c.attachedRigidbody == body && !c.isTrigger).ToList();
-                foreach (Collider mine in own)
-                    foreach (Collider other in colliders)
-                    {
-                        if (other.isTrigger || other.attachedRigidbody == body || !Overlap(mine, other)) continue;
-                        blocked.Add(Key(mine, other));
-                    }
-                if (blocked.Any(p => own.Contains(p.Item1) || own.Contains(p.Item2)))
+                List<Collider> solid = colliders.Where(c => !c.isTrigger && c.attachedRigidbody != body).ToList();
+                // Only a box it moves into stops it; one that moved into it lets it go.
+                HashSet<(Collider, Collider)> already = new HashSet<(Collider, Collider)>(
+                    own.SelectMany(mine => solid.Where(other => Overlap(mine, other)).Select(other => Key(mine, other))));
+                // Moves one axis at a time; an axis that runs into a box is turned back, slowed.
+                for (int axis = 0; axis < 3; axis++)
                 {
-                    body.position = before;
-                    body.velocity = Vector3.zero;
+                    Vector3 from = body.position, step = Vector3.zero;
+                    float v = axis == 0 ? body.velocity.x : axis == 1 ? body.velocity.y : body.velocity.z;
+                    if (v == 0) continue;
+                    if (axis == 0) step.x = v * dt; else if (axis == 1) step.y = v * dt; else step.z = v * dt;
+                    body.position = from + step;
+                    bool stop = false;
+                    foreach (Collider mine in own)
+                        foreach (Collider other in solid)
+                            if (!already.Contains(Key(mine, other)) && Overlap(mine, other))
+                            {
+                                blocked.Add(Key(mine, other));
+                                stop = true;
+                            }
+                    if (!stop) continue;
+                    body.position = from;
+                    Vector3 bounced = body.velocity;
+                    if (axis == 0) bounced.x *= -bounce; else if (axis == 1) bounced.y *= -bounce; else bounced.z *= -bounce;
+                    body.velocity = bounced;
                 }
             }
 
