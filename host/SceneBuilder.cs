@@ -33,7 +33,6 @@ public static class SceneBuilder
         rSystem.admobManager = system.AddComponent<AdmobManager>();
 
         Obj("TutorialManager").AddComponent<TutorialManager>();
-        Obj("AutoDetectCountry").AddComponent<AutoDetectCountry>();
         Box(Obj("Ground", null, 0, 0, 0, "Ground"), new Vector3(0, -1, 500), new Vector3(60, 2, 1400), false);
 
         GameManager game = Obj("GameManager").AddComponent<GameManager>();
@@ -47,6 +46,8 @@ public static class SceneBuilder
         game.soundProsess = Obj("SoundProgress").AddComponent<SoundProgress>();
         game.rRoute = Obj("RRoute").AddComponent<RRoute>();
 
+        // After GameManager, so the saved country is loaded before it looks for one.
+        Obj("AutoDetectCountry").AddComponent<AutoDetectCountry>();
         BuildGui();
         game.mainCharacterController = BuildMainCharacter(out BallController ball);
         game.effectProgress = BuildEffects(ball);

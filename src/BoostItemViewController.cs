@@ -128,8 +128,16 @@ public class BoostItemViewController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Buys through the store; only a paid purchase adds the config's amount, and the row follows
+    /// through BoostChange.
+    /// </summary>
     public void BuyThisItem()
     {
+        if (Billing.Purchase("boost_" + myConfig.idtype))
+        {
+            SingletonMono<GameManager>.instance.AddBoot(mytype, myConfig.amountsell);
+        }
     }
 
 	public void InfoClick(){

@@ -86,15 +86,17 @@ public class NoticeViewController : SingletonMono<NoticeViewController>
         Hide();
     }
 
+    /// <summary>
+    /// Hides before the callback, so a notice that the callback opens stays open.
+    /// </summary>
     public void ApplyClick()
     {
         Debug.Log("ApplyClick");
+        Hide();
         if (YesAction != null)
         {
             YesAction();
         }
-
-        Hide();
     }
 
     public void OkClick()

@@ -13,13 +13,14 @@ public static class Play
     static StringWriter output = new StringWriter();
 
     /// <summary>A fresh scene with its own saved-data file (kept when given).</summary>
-    public static void Start(string prefsFile = null, bool testScene = false)
+    public static void Start(string prefsFile = null, bool testScene = false, Action beforeFirstFrame = null)
     {
-        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs"));
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile ?? NewPrefsFile());
         output = new StringWriter();
         Console.SetOut(output);
         if (testScene) SceneBuilder.BuildTest();
         else SceneBuilder.BuildMain();
+        beforeFirstFrame?.Invoke();
         Engine.Frame();
     }
 
@@ -33,6 +34,8 @@ public static class Play
     }
 
     public static GameManager Game => GameManager.instance;
+
+    public static string NewPrefsFile() => Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 
     /// <summary>Runs frames until the condition holds; fails after the given game seconds.</summary>
     public static void Until(Func<bool> condition, float seconds = 30)
