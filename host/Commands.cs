@@ -101,6 +101,15 @@ public static class Commands
         Engine.Frame();
     }
 
+    /// <summary>The test scene: the player's lane and move, and how far the stadium has turned.</summary>
+    static string ShowTestScene()
+    {
+        PlayerMain player = UnityEngine.Object.FindObjectOfType<PlayerMain>();
+        Quaternion floor = GameObject.Find("EVR_Stadium_Floor").transform.rotation;
+        return $"Player: lane {player.currentLane}, {player.currentStatus}, x {player.transform.position.x:F2}\n"
+            + $"Stadium turned {Quaternion.Angle(Quaternion.identity, floor):F1} degrees\n";
+    }
+
     static string Screen(Vector3 world)
     {
         Vector3 p = Camera.main.WorldToScreenPoint(world);
@@ -114,6 +123,7 @@ public static class Commands
     {
         StringBuilder s = new StringBuilder();
         GameManager game = GameManager.instance;
+        if (game == null) return ShowTestScene();
         GuiManager gui = GuiManager.instance;
         List<string> screens = gui.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.GetComponent<RectTransform>() != null)
             .Select(t => t.name.Replace("(Clone)", "")).ToList();

@@ -497,6 +497,7 @@ public static class SceneBuilder
         Obj("EVR_Stadium_Floor");
         Obj("EVR_Stadium_Baner");
         StadiumManager stadium = Obj("Stadium").AddComponent<StadiumManager>();
+        stadium.laneSpace = 3.592294f;
         GameObject playerObject = Obj("PlayerMain");
         PlayerMain player = playerObject.AddComponent<PlayerMain>();
         player.stadium = stadium;

@@ -86,6 +86,9 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Quaternion q && this == q;
         public override int GetHashCode() => w.GetHashCode();
 
+        public static float Angle(Quaternion a, Quaternion b) =>
+            (float)(Math.Acos(Math.Min(Math.Abs(Dot(a, b)), 1)) * 2 * 180 / Math.PI);
+
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
