@@ -56,7 +56,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void AGameCountsDownAndShowsTheScoreboard()
+    public void AMissionCountsDownRunsAndShowsTheScoreboard()
     {
         Play.Start();
         Play.Do("click Play PlayClick", "click Play PlayClick", "wait 1");
@@ -64,6 +64,7 @@ public class ScreenTests
         Assert.Contains("TimeStartup: Go", Play.Do("wait 4.8", "show"));
         string screen = Play.Do("wait 2.5", "show");
         Assert.Equal(GameStatus.Run, Play.Game.currentStatus);
+        Assert.InRange(Play.Game.mainCharacterController.transform.position.z, 15, 30);
         Assert.Matches("Time: 01:2[0-9]", screen);
         TeamConfig home = ConfigManager.instance.configTeam.GetConfigByCountryCode(Play.Game.userData.countryCode, Play.Game.userData.countryState);
         Assert.Contains("HomeName: " + home.name, screen);
