@@ -30,6 +30,7 @@ public static class Play
         foreach (string command in commands) Commands.Run(command);
         string text = output.ToString();
         output.GetStringBuilder().Clear();
+        Assert.True(Engine.errors == 0, text);
         return text;
     }
 

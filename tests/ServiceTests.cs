@@ -99,6 +99,7 @@ public class ServiceTests
         Assert.Contains("OpenURL market://details?id=", output);
         Assert.Contains("NoticeCaption: Thank you.", output);
         Assert.DoesNotContain("(notice open)", Play.Do("click Ok OkClick", "click Rate RateClick", "click No CancelClick", "show"));
+        Assert.Contains("== Screens: Menu", Play.Do("click ResultMenu MenuClick", "show"));
     }
 
     static int FreePort()
@@ -138,6 +139,14 @@ public class ServiceTests
             Environment.SetEnvironmentVariable("DEVICE_LOCATION", "0,0");
             Play.Start();
             RunFor(2, () => false);
+            Assert.Equal("", Play.Game.userData.countryCode);
+
+            Environment.SetEnvironmentVariable("WWW_HOSTS", "maps.googleapis.com=127.0.0.1:" + FreePort());
+            Environment.SetEnvironmentVariable("DEVICE_LOCATION", "34.05,-118.25");
+            Play.Start();
+            bool failed = false;
+            RunFor(10, () => failed = Play.Do().Contains("getGeographicalCoordinatesCoroutine www.error"));
+            Assert.True(failed);
             Assert.Equal("", Play.Game.userData.countryCode);
 
             Environment.SetEnvironmentVariable("DEVICE_LOCATION", null);
