@@ -45,7 +45,6 @@ namespace UnityEngine
         public float time;
         public bool enabled;
         public WrapMode wrapMode;
-        public float length => clip.length;
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -72,12 +71,6 @@ namespace UnityEngine
         }
 
         public AnimationState this[string name] => States.TryGetValue(name, out AnimationState s) ? s : null;
-
-        public void AddClip(AnimationClip newClip, string newName)
-        {
-            clips.Add(newClip);
-            States[newName] = new AnimationState { clip = newClip };
-        }
 
         public bool isPlaying => current != null;
         public bool IsPlaying(string name) => current != null && current.name == name;
@@ -144,17 +137,17 @@ namespace UnityEngine
             state.time += dt * state.speed;
             if (state.wrapMode == WrapMode.Loop)
             {
-                while (state.time >= state.length && state.length > 0 && current == state)
+                while (state.time >= state.clip.length && state.clip.length > 0 && current == state)
                 {
-                    Fire(state, before, state.length);
-                    state.time -= state.length;
+                    Fire(state, before, state.clip.length);
+                    state.time -= state.clip.length;
                     before = -1e-6f;
                 }
                 if (current == state) Fire(state, before, state.time);
                 return;
             }
-            Fire(state, before, System.Math.Min(state.time, state.length));
-            if (current != state || state.time < state.length) return;
+            Fire(state, before, System.Math.Min(state.time, state.clip.length));
+            if (current != state || state.time < state.clip.length) return;
             state.enabled = false;
             current = null;
             if (queued.Count > 0) Begin(queued.Dequeue());

@@ -35,11 +35,8 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, null);
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Cloner.Clone(original, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Cloner.Clone(original, position, rotation);
 
         /// <summary>Destroyed at the end of the frame.</summary>
         public static void Destroy(Object obj)
@@ -80,8 +77,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -174,8 +169,6 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
         internal void DestroyTree()
         {
             if (destroyed) return;
@@ -210,18 +203,15 @@ namespace UnityEngine
         public string tag { get => owner.tag; set => owner.tag = value; }
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
     {
         [SerializeField] bool m_Enabled = true;
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-        public bool isActiveAndEnabled => m_Enabled && owner.activeInHierarchy;
     }
 
     public class Coroutine
@@ -243,7 +233,5 @@ namespace UnityEngine
         }
 
         public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == (object)this);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -167,7 +167,6 @@ namespace UnityEngine
         public static int GetInt(string key) => int.TryParse(GetString(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : 0;
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
-        public static void Save(bool _) => Save();
     }
 
     public class TextAsset : Object

@@ -79,17 +79,9 @@ namespace UnityEngine
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 
         public void Rotate(float x, float y, float z) => localRot = localRot * Quaternion.Euler(x, y, z);
-        public void Rotate(Vector3 euler) => Rotate(euler.x, euler.y, euler.z);
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-
-        public Transform Find(string childName)
-        {
-            foreach (Transform c in children)
-                if (c.name == childName) return c;
-            return null;
-        }
 
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
     }
