@@ -63,15 +63,18 @@ public static class Commands
             Console.WriteLine("No active object named " + objectName);
             return;
         }
-        // A tap lands in a later frame than the one that opened its screen.
-        Engine.Frame();
-        UICamera.selectedObject = target;
         for (Transform t = target.transform; t != null; t = t.parent)
             foreach (Component c in t.gameObject.GetComponents<Component>())
             {
                 MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
                 if (m == null) continue;
-                m.Invoke(c, null);
+                // The tap is the frame's input, taken first in the frame's Update.
+                Engine.Frame(() =>
+                {
+                    UICamera.selectedObject = target;
+                    m.Invoke(c, null);
+                });
+                // The next frame starts what the tap opened.
                 Engine.Frame();
                 return;
             }

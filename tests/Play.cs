@@ -56,16 +56,28 @@ public static class Play
         Game.userData.isTutorialDone = true;
         Do("click Play PlayClick");
         Do(inShop);
+        LoadNext(mission);
         Do("click Play PlayClick");
-        NextMission(mission);
+        Until(() => Game.currentStatus == RProject.GameStatus.Run);
     }
 
-    /// <summary>Loads the given mission when the next one loads, and runs until it runs.</summary>
+    /// <summary>The next mission that loads is the given one; runs until it runs.</summary>
     public static void NextMission(int mission)
     {
-        Until(() => Game.currentStatus == RProject.GameStatus.LoadMission);
-        Game.mission = mission;
+        LoadNext(mission);
         Until(() => Game.currentStatus == RProject.GameStatus.Run);
+    }
+
+    static void LoadNext(int mission)
+    {
+        Action choose = null;
+        choose = () =>
+        {
+            if (Game.currentStatus != RProject.GameStatus.LoadMission) return;
+            Game.mission = mission;
+            Game.StatusChange -= choose;
+        };
+        Game.StatusChange += choose;
     }
 
     /// <summary>Waits for the kick, then drags from the player to the goal-mouth point (x, y).</summary>

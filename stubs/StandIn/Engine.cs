@@ -48,9 +48,10 @@ namespace StandIn
 
         public static IEnumerable<GameObject> Objects => sceneObjects;
 
-        /// <summary>One frame: pending Starts, FixedUpdate and physics, Update, coroutines, tweens
-        /// and animation, then the frame's destroys.</summary>
-        public static void Frame()
+        /// <summary>One frame: pending Starts, FixedUpdate and physics, the frame's input (a tap on
+        /// the UI, as the UI camera's Update takes it) and Update, coroutines, tweens and animation,
+        /// then the frame's destroys. What the input creates starts in the next frame.</summary>
+        public static void Frame(Action input = null)
         {
             Time.deltaTime = step;
             Time.time += step;
@@ -60,6 +61,7 @@ namespace StandIn
             foreach (Component c in LiveComponents()) if (Running(c)) Call(c, "FixedUpdate");
             Physics.Simulate(step);
             RunStarts();
+            input?.Invoke();
             foreach (Component c in LiveComponents()) if (Running(c)) Call(c, "Update");
             foreach (Coroutine co in coroutines.ToList()) StepCoroutine(co);
             Holoville.HOTween.HOTween.Tick(step);
