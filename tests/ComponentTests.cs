@@ -32,15 +32,10 @@ public class ComponentTests
         Assert.NotEqual(Quaternion.identity, GameObject.Find("EVR_Stadium_Baner").transform.rotation);
     }
 
-    static void Scene()
-    {
-        Engine.Reset();
-    }
-
     [Fact]
     public void TimePlayControllerShowsRealAndVirtualTime()
     {
-        Scene();
+        Engine.Reset();
         TimePlayController clock = Obj("Clock").AddComponent<TimePlayController>();
         clock.lblHour = Obj("Hour").AddComponent<TextMesh>();
         clock.lblMin = Obj("Min").AddComponent<TextMesh>();
@@ -58,7 +53,7 @@ public class ComponentTests
     [Fact]
     public void MyProgressBarClampsItsValue()
     {
-        Scene();
+        Engine.Reset();
         MyProgressBar bar = Obj("Bar").AddComponent<MyProgressBar>();
         bar.fore = Obj("Fore").AddComponent<SpriteRenderer>();
         bar.thumb = Obj("Thumb").AddComponent<SpriteRenderer>();
@@ -103,7 +98,7 @@ public class ComponentTests
     [Fact]
     public void SplineAnimatorsFollowAndPullTowardTheSpline()
     {
-        Scene();
+        Engine.Reset();
         Spline spline = Line(10);
         SplineAnimator once = Obj("Once").AddComponent<SplineAnimator>();
         once.spline = spline;
@@ -128,7 +123,7 @@ public class ComponentTests
     [Fact]
     public void SmallAnimatorsAndTheParticleSpawner()
     {
-        Scene();
+        Engine.Reset();
         YAnimator bob = Obj("Bob", null, 0, 1, 0).AddComponent<YAnimator>();
         bob.yOffset = 0.5f;
         bob.speed = Mathf.PI;

@@ -38,7 +38,7 @@ public class Spline : MonoBehaviour
     public Vector3 GetShortestConnection(Vector3 point, int iterations)
     {
         int samples = 10;
-        float best = 0, step = 1f / samples;
+        float best = 0;
         float lo = 0, hi = 1;
         for (int it = 0; it < Mathf.Clamp(iterations, 1, 30); it++)
         {
@@ -49,7 +49,7 @@ public class Spline : MonoBehaviour
                 float d = (GetPositionOnSpline(p) - point).magnitude;
                 if (d < bestDistance) { bestDistance = d; best = p; }
             }
-            step = (hi - lo) / samples;
+            float step = (hi - lo) / samples;
             lo = Mathf.Clamp01(best - step);
             hi = Mathf.Clamp01(best + step);
         }
