@@ -97,11 +97,11 @@ public class EnemyController : CharacterController
     }
 
     /// <summary>
-    /// Pays once, when the live player's z reaches the enemy's.
+    /// Pays once, when the live player's z reaches the enemy's; a knocked-down enemy pays nothing.
     /// </summary>
     void PlusScoreForPlayer()
     {
-        if (!SingletonMono<GameManager>.instance.mainCharacterController.PlayerAlive())
+        if (!isAlive() || !SingletonMono<GameManager>.instance.mainCharacterController.PlayerAlive())
             return;
         if (transform.position.z > SingletonMono<GameManager>.instance.mainCharacterController.playerController.transform.position.z)
             return;

@@ -299,8 +299,9 @@ public class GameManager : SingletonMono<GameManager>
                 break;
             case GameStatus.StartGame:
                 {
-                    // Resume restores sttBeforePause and unpauses both controllers. The status it
-                    // sets is replaced by LoadMission further down in this case.
+                    // Nothing is paused when a game starts: Resume goes to None and unpauses both
+                    // controllers. The status it sets is replaced by LoadMission further down.
+                    sttBeforePause = GameStatus.None;
                     Resume();
                     mainCharacterController.PlayerReplay();
                     itemController.PlayerReplay();
@@ -353,6 +354,9 @@ public class GameManager : SingletonMono<GameManager>
         if (status == GameStatus.Pause && currentStatus != GameStatus.Setting)
         {
             Stop();
+        }
+        else if (status == GameStatus.Setting && currentStatus != GameStatus.Pause)
+        {
             sttBeforePause = currentStatus;
         }
 
@@ -773,7 +777,10 @@ public class GameManager : SingletonMono<GameManager>
     GameStatus beforStop;
     public void Stop()
     {
-        // Stores the running status so Resume returns to it.
+        // Stores the running status so Resume returns to it. A second stop while stopped keeps
+        // what the first one stored.
+        if (mainCharacterController.currentStatus == MainCharacterStatus.Pause)
+            return;
         beforStop = currentStatus;
         sttBeforePause = beforStop;
         mainCharacterController.Pause();

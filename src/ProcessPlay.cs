@@ -33,7 +33,7 @@ public class ProcessPlay : MonoBehaviour
 
     void MoveToLeft()
     {
-        if (player.currentLane > stadiumManager.minLane)
+        if (player.targetLane > stadiumManager.minLane)
         {
             player.MoveToLeft();
         }
@@ -43,7 +43,7 @@ public class ProcessPlay : MonoBehaviour
     void MoveToRight()
     {
         // maxLane is treated as an exclusive bound here, unlike minLane.
-        if (player.currentLane < stadiumManager.maxLane - 1)
+        if (player.targetLane < stadiumManager.maxLane - 1)
         {
             player.MoveToRight();              
         }

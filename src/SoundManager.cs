@@ -34,8 +34,6 @@ namespace RProject
         /// </summary>
         public void PlayAudio2D(int index, float delay, float pitchUp, bool isChangePitch)
         {
-            if (!SingletonMono<GameManager>.instance.userData.isEnableSound)
-                return;
             if (index < 0 || index >= audioClips.Length)
                 return;
             if (isChangePitch)
@@ -58,8 +56,14 @@ namespace RProject
             Play(clip, clipPitch);
         }
 
+        /// <summary>
+        /// The setting is read when the clip plays, so a delayed clip queued before the saved
+        /// settings were loaded stays silent too.
+        /// </summary>
         void Play(AudioClip clip, float clipPitch)
         {
+            if (!SingletonMono<GameManager>.instance.userData.isEnableSound)
+                return;
             effectSource.pitch = clipPitch;
             effectSource.PlayOneShot(clip);
         }

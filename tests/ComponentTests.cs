@@ -19,12 +19,10 @@ public class ComponentTests
         PlayerMain player = Object.FindObjectOfType<PlayerMain>();
         Play.Do("key LeftArrow", "wait 0.2");
         Assert.Equal(PlayerBase.PlayerStatus.MovingLeft, player.currentStatus);
-        Play.Do("wait 0.5");
+        Play.Do("key LeftArrow", "wait 0.5");
         Assert.Equal(0, player.currentLane);
         Assert.Equal(PlayerBase.PlayerStatus.Running, player.currentStatus);
         Assert.Equal(-3.592294f, player.transform.position.x, 3);
-        Play.Do("key LeftArrow", "wait 0.5");
-        Assert.Equal(0, player.currentLane);
         Play.Do("key RightArrow", "wait 0.7", "key RightArrow", "wait 0.7", "key RightArrow", "wait 0.7");
         Assert.Equal(2, player.currentLane);
         Assert.Equal(3.592294f, player.transform.position.x, 3);

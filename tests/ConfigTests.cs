@@ -63,11 +63,11 @@ public class ConfigTests
     [Fact]
     public void UserDataToJsonAndBack()
     {
-        UserData saved = new UserData { countryCode = "US", countryState = "CA", isEnableMusic = false, isTutorialDone = true, bestScore = 420, indexNotEnough = 2 };
+        UserData saved = new UserData { countryCode = "US", countryState = "New York, NY", isEnableMusic = false, isTutorialDone = true, bestScore = 420, indexNotEnough = 2 };
         UserData loaded = new UserData();
         loaded.ToThis(JSONNode.Parse(saved.ToJsonClass().ToString()));
         Assert.Equal("US", loaded.countryCode);
-        Assert.Equal("CA", loaded.countryState);
+        Assert.Equal("New York, NY", loaded.countryState);
         Assert.False(loaded.isEnableMusic);
         Assert.True(loaded.isEnableSound);
         Assert.True(loaded.isTutorialDone);

@@ -116,6 +116,7 @@ public class GameplayTests
         Assert.Equal(PlayerStatus.Running, Play.Player.currentStatus);
         Assert.Equal(2, Play.Game.GetAmountActiveBoot(ItemType.Shield));
         Assert.False(defender.isAlive());
+        Assert.Equal(0, GuiManager.instance.mainUIController.GetPlayerScore());
     }
 
     [Fact]

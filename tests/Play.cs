@@ -48,7 +48,6 @@ public static class Play
         }
     }
 
-    /// <summary>A game past the tutorial on the given mission, running from the first frame.</summary>
     /// <summary>After Start: past the tutorial, through the shop (with the given commands there),
     /// into the given mission.</summary>
     public static void Mission(int mission, params string[] inShop)

@@ -88,6 +88,9 @@ public class ScreenTests
         Play.Do("click Resume ResumeClick", "wait 0.5");
         Assert.Equal(GameStatus.Run, Play.Game.currentStatus);
         Assert.Equal(PlayerStatus.Running, Play.Game.mainCharacterController.playerController.currentStatus);
+        Play.Do("click PauseButton PauseClick", "key Escape", "click No CancelClick", "wait 0.5");
+        Assert.Equal(GameStatus.Run, Play.Game.currentStatus);
+        Assert.Equal(PlayerStatus.Running, Play.Game.mainCharacterController.playerController.currentStatus);
         Play.Do("click PauseButton PauseClick");
         Assert.Contains("Screens: ScoreTable, Menu", Play.Do("click PauseExit ExitClick", "show"));
         Assert.Empty(Play.Game.GetListActiveBoot());
@@ -117,6 +120,8 @@ public class ScreenTests
         Assert.False(Engine.quitRequested);
         Play.Do("key Escape", "click Yes ApplyClick");
         Assert.True(Engine.quitRequested);
+        Play.Do("click Setting SettingClick", "key Escape", "click No CancelClick");
+        Assert.Equal(GameStatus.Menu, Play.Game.currentStatus);
 
         Play.Start();
         Play.Do("click Play PlayClick", "click Play PlayClick", "wait 7", "key Escape");

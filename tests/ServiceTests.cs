@@ -55,7 +55,9 @@ public class ServiceTests
         Assert.False(Play.Game.userData.isEnableSound);
         Assert.True(Play.Game.userData.isTutorialDone);
         Assert.Equal(2, Play.Game.GetAmountInvenBoot(ItemType.Shield));
-        Assert.Contains("BestScore: " + best, Play.Do("show"));
+        string shown = Play.Do("wait 1", "show");
+        Assert.DoesNotContain("Sound: Whistle", shown);
+        Assert.Contains("BestScore: " + best, shown);
 
         Play.Start(prefs, beforeFirstFrame: () => GameManager.instance.isLoadData = false);
         Assert.Equal(0, Play.Game.userData.bestScore);
@@ -170,7 +172,7 @@ public class ServiceTests
         Assert.True(AdService.bannerShown);
         Play.Do("click Back BackClick");
         Assert.False(AdService.bannerShown);
-        Play.Do("click Play PlayClick", "click Play PlayClick");
+        Play.Do("click Play PlayClick", "key Escape", "click No CancelClick", "click Play PlayClick");
         Assert.False(AdService.bannerShown);
     }
 }

@@ -116,7 +116,7 @@ namespace SimpleJSON
         public override string ToString()
         {
             List<string> parts = new List<string>();
-            foreach (KeyValuePair<string, JSONNode> pair in dict) parts.Add("\"" + Escape(pair.Key) + "\":" + pair.Value);
+            foreach (KeyValuePair<string, JSONNode> pair in dict) parts.Add("\"" + Escape(pair.Key) + "\":" + pair.Value.ToString());
             return "{" + string.Join(",", parts) + "}";
         }
     }
