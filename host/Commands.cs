@@ -31,7 +31,7 @@ public static class Commands
                 Click(words[1], words[2]);
                 break;
             case "drag":
-                Drag(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4])));
+                Drag(Enumerable.Range(0, (words.Length - 1) / 2).Select(i => new Vector2(Number(words[1 + 2 * i]), Number(words[2 + 2 * i]))).ToArray());
                 break;
             case "show":
                 Console.Write(Show());
@@ -81,25 +81,26 @@ public static class Commands
         Console.WriteLine("No method " + method + " on " + objectName + " or its parents");
     }
 
-    /// <summary>A finger down, then a drag one step a frame, raising the finger events and
-    /// OnDrag on the hovered UI object.</summary>
-    public static void Drag(Vector2 from, Vector2 to, int steps = 8)
+    /// <summary>A finger down, then a drag through each point in turn, one step a frame, raising
+    /// the finger events and OnDrag on the hovered UI object.</summary>
+    public static void Drag(Vector2[] points, int steps = 8)
     {
         UICamera.hoveredObject = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.layer == LayerMask.NameToLayer("UI")
             && g.GetComponents<Collider>().Any(c => c.enabled));
-        FingerGestures.RaiseFingerDown(from);
-        FingerGestures.RaiseDragBegin(from, from);
+        FingerGestures.RaiseFingerDown(points[0]);
+        FingerGestures.RaiseDragBegin(points[0], points[0]);
         Engine.Frame();
-        Vector2 last = from;
-        for (int i = 1; i <= steps; i++)
-        {
-            Vector2 pos = from + (to - from) * ((float)i / steps);
-            FingerGestures.RaiseDragMove(pos, pos - last);
-            if (UICamera.hoveredObject != null) UICamera.hoveredObject.SendMessage("OnDrag", pos - last);
-            last = pos;
-            Engine.Frame();
-        }
-        FingerGestures.RaiseDragEnd(to);
+        Vector2 last = points[0];
+        for (int point = 1; point < points.Length; point++)
+            for (int i = 1; i <= steps; i++)
+            {
+                Vector2 pos = points[point - 1] + (points[point] - points[point - 1]) * ((float)i / steps);
+                FingerGestures.RaiseDragMove(pos, pos - last);
+                if (UICamera.hoveredObject != null) UICamera.hoveredObject.SendMessage("OnDrag", pos - last);
+                last = pos;
+                Engine.Frame();
+            }
+        FingerGestures.RaiseDragEnd(last);
         UICamera.hoveredObject = null;
         Engine.Frame();
     }
@@ -121,6 +122,18 @@ public static class Commands
 
     static int Lane(float x) => (int)Math.Round(x / RDefine.LANE_WIDTH);
 
+    /// <summary>False under an object scaled to zero, which a screen does not draw.</summary>
+    static bool Drawn(Component c)
+    {
+        for (Transform t = c.transform; t != null; t = t.parent)
+            if (t.localScale == Vector3.zero) return false;
+        return true;
+    }
+
+    /// <summary>How many pieces, and from where to where along the road, from the player.</summary>
+    static string Span(string name, List<GameObject> pieces, float z) => pieces.Count == 0 ? name + ": none"
+        : $"{name}: {pieces.Count} pieces, {pieces.Min(g => g.transform.position.z) - z:F1} to {pieces.Max(g => g.transform.position.z) - z:F1} ahead";
+
     /// <summary>The screen in text: screens, texts, notice, status, player, what lies ahead.</summary>
     public static string Show()
     {
@@ -132,9 +145,9 @@ public static class Commands
             .Select(t => t.name.Replace("(Clone)", "")).ToList();
         s.AppendLine("== Screens: " + (screens.Count == 0 ? "none" : string.Join(", ", screens)));
         foreach (Text text in gui.GetComponentsInChildren<Text>().Concat(NoticeViewController.instance.GetComponentsInChildren<Text>()))
-            if (!string.IsNullOrEmpty(text.text)) s.AppendLine($"  {text.name}: {text.text}");
+            if (!string.IsNullOrEmpty(text.text) && Drawn(text)) s.AppendLine($"  {text.name}: {text.text}");
         List<string> buttons = gui.GetComponentsInChildren<UILabel>().Concat(NoticeViewController.instance.GetComponentsInChildren<UILabel>())
-            .Select(b => b.text).ToList();
+            .Where(Drawn).Select(b => b.text).ToList();
         s.AppendLine("  Buttons: " + string.Join(", ", buttons));
         foreach (Image image in gui.GetComponentsInChildren<Image>().Where(i => i.sprite != null))
             s.AppendLine($"  {image.name}: [{image.sprite.name}]" + (image.fillAmount < 1 ? $" filled {image.fillAmount:P0}" : ""));
@@ -150,8 +163,24 @@ public static class Commands
             s.AppendLine($"  {o.name.Replace("(Clone)", "")}: lane {Lane(o.transform.position.x)}, {o.transform.position.z - p.z:F1} ahead, {Screen(o.transform.position)}");
         foreach (ItemObjectController item in game.itemController.itemObjectController.Where(i => i.gameObject.activeInHierarchy))
             s.AppendLine($"  {item.name}: x {item.transform.position.x:F1}, {item.transform.position.z - p.z:F1} ahead, {Screen(item.transform.position)}");
+        foreach (WarningObjectController w in gui.mainUIController.warningController.warningObjectSpawned.Where(w => w.gameObject.activeInHierarchy))
+        {
+            Vector3 marker = gui.uICamera.WorldToScreenPoint(w.transform.position);
+            s.AppendLine($"  Warning marker: screen {marker.x:F0} {marker.y:F0}");
+        }
+        BallController ball = player.ballController;
+        Vector3 b = ball.myCollider.transform.position;
+        string trails = string.Join(", ", ball.GetComponentsInChildren<TrailRenderer>().Where(t => t.enabled).Select(t => t.name));
+        s.AppendLine($"Ball: {ball.currentStatus}, lane {Lane(b.x)}, x {b.x:F1}, height {b.y:F1}, {b.z - p.z:F1} ahead"
+            + (trails == "" ? "" : ", trail " + trails));
         GoalController goal = game.teamBController.goalController;
         s.AppendLine($"Goal: {goal.transform.position.z - p.z:F1} ahead, mouth centre {Screen(goal.transform.position + new Vector3(0, 1.2f, -1))}");
+        GoalkeeperController keeper = goal.goalKeeperController;
+        s.AppendLine($"Keeper: {keeper.currentStatus}, x {keeper.transform.position.x:F1}");
+        MapController map = game.mapController;
+        s.AppendLine(Span("Road", map.roadSpawned, p.z));
+        s.AppendLine(Span("Fence", map.fenceSpawned, p.z));
+        s.AppendLine($"Stadium: {map.staticStadium.transform.position.z - p.z:F1} ahead");
         return s.ToString();
     }
 }

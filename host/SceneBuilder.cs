@@ -261,8 +261,8 @@ public static class SceneBuilder
         List<AnimationClip> keeperClips = new List<AnimationClip> { Clip("GoalKeeper01_Nhungtaicho_01", 1, true) };
         foreach (string step in new[] { "Buoctrai_01", "Buoctrai_02", "Buocphai_01", "Buocphai_02" })
             keeperClips.Add(Clip("GoalKeeper01_" + step, 0.6f, true));
-        foreach (string dive in new[] { "Chupgoctrentrai_01", "Chupgiuatren_01", "Chupgoctrenphai_01", "Chupgiuatrai_01", "Chupgiua_01",
-            "Chupgiuaphai_01", "Chupgocduoitrai_01", "Chupsatdat_01", "Chupgocduoiphai_01", "Thang_01", "Thang_02", "Thua_01", "Thua_02" })
+        foreach (string dive in new[] { "Chupgoctrentrai_01", "Chupgiuatren_01", "Chupgoctrenphai_01", "Chupngangbung_01",
+            "Chupgocduoitrai_01", "Chupsatdat_01", "Chupgocduoiphai_01", "Thang_01", "Thang_02", "Thua_01", "Thua_02" })
             keeperClips.Add(Clip("GoalKeeper01_" + dive, 1, false));
         keeper.anim = Anim(keeperObject, keeperClips.ToArray());
         Box(Obj("KeeperBody", keeperObject.transform, 0, 0, 0, "GoalKeeper"), new Vector3(0, 0.9f, 0), new Vector3(1.2f, 1.8f, 0.6f), false);

@@ -1,5 +1,5 @@
 // Stand-in for the engine's renderers and sound device. Renderers draw nothing but keep their
-// state; the sound device prints one line for each clip it plays.
+// state; a particle system prints one line when it plays, the sound device one for each clip.
 using System;
 
 namespace UnityEngine
@@ -24,7 +24,11 @@ namespace UnityEngine
     {
         public float startLifetime = 5;
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        public void Play()
+        {
+            isPlaying = true;
+            Console.WriteLine("Effect: " + name);
+        }
         public void Stop() { isPlaying = false; }
     }
 
