@@ -134,7 +134,8 @@ public static class Commands
     static string Span(string name, List<GameObject> pieces, float z) => pieces.Count == 0 ? name + ": none"
         : $"{name}: {pieces.Count} pieces, {pieces.Min(g => g.transform.position.z) - z:F1} to {pieces.Max(g => g.transform.position.z) - z:F1} ahead";
 
-    /// <summary>The screen in text: screens, texts, notice, status, player, what lies ahead.</summary>
+    /// <summary>The screen in text: screens, texts, notice, status, player, what lies ahead, warning
+    /// markers, ball, goal, keeper, road, fence and stadium.</summary>
     public static string Show()
     {
         StringBuilder s = new StringBuilder();
