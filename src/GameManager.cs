@@ -350,7 +350,8 @@ public class GameManager : SingletonMono<GameManager>
     {
         sttBefore = currentStatus;
         // Pausing from Setting skips Stop, so sttBeforePause keeps the status from before Setting
-        // and Resume goes back there rather than to Setting.
+        // and Resume goes back there rather than to Setting. Setting opened from the menu or the
+        // shop stores that status itself; opened from Pause, it keeps the one Stop stored.
         if (status == GameStatus.Pause && currentStatus != GameStatus.Setting)
         {
             Stop();
