@@ -282,9 +282,9 @@ public class BallController : MonoBehaviour
 		if(currentStatus == BallStatus.MovePhysic || currentStatus == BallStatus.MoveOnGround
 		 || currentStatus == BallStatus.Goal || currentStatus == BallStatus.Lose)
 		{
-			myCollider.gameObject.GetComponent<Rigidbody>().isKinematic = true;
 			saveVelocity = myCollider.gameObject.GetComponent<Rigidbody>().velocity;
 			saveAngularVelocity = myCollider.gameObject.GetComponent<Rigidbody>().angularVelocity;
+			myCollider.gameObject.GetComponent<Rigidbody>().isKinematic = true;
 		}
 		
 		SetStatus(BallStatus.Pause);

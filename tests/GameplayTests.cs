@@ -126,6 +126,8 @@ public class GameplayTests
         Play.Mission(1);
         Play.Do("key LeftArrow");
         Play.Kick(0, 1.85f);
+        Play.Until(() => Play.Player.ballController.currentStatus == BallStatus.MovePhysic);
+        Play.Do("click PauseButton PauseClick", "wait 1", "click Resume ResumeClick");
         Play.Until(() => Play.Game.currentStatus == GameStatus.FinishStep);
         Assert.Equal(BallStatus.Goal, Play.Player.ballController.currentStatus);
         string screen = Play.Do("show");

@@ -66,7 +66,13 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool isKinematic;
+        bool kinematic;
+        /// <summary>A body turned kinematic stops: its velocities go to zero.</summary>
+        public bool isKinematic
+        {
+            get => kinematic;
+            set { kinematic = value; if (value) velocity = angularVelocity = Vector3.zero; }
+        }
         public bool useGravity = true;
         public float mass = 1;
         public Vector3 velocity;
