@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System; //For Exceptions
 using System.Xml; //For XmlDocuments
+using System.Globalization; //For the query's decimal points
 /// <summary>
 /// Fills the user's country and region codes once, from device location and reverse geocoding;
 /// skipped when a code is already stored.
@@ -75,7 +76,7 @@ public class AutoDetectCountry: MonoBehaviour
         Input.location.Stop();
 
         //Create the path to our webservice - in this case a Google API
-        WWW www = new WWW("https://maps.googleapis.com/maps/api/geocode/xml?latlng=" + lat + "," + lng + "&sensor=true");
+        WWW www = new WWW("https://maps.googleapis.com/maps/api/geocode/xml?latlng=" + lat.ToString(CultureInfo.InvariantCulture) + "," + lng.ToString(CultureInfo.InvariantCulture) + "&sensor=true");
 
         //Wait until the webservice call is completed - must be a co routine
         yield return www;

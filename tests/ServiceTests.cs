@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using RProject;
@@ -132,6 +133,7 @@ public class ServiceTests
         try
         {
             Environment.SetEnvironmentVariable("DEVICE_LOCATION", "34.05,-118.25");
+            CultureInfo.CurrentCulture = new CultureInfo("") { NumberFormat = { NumberDecimalSeparator = "," } };
             Play.Start();
             RunFor(10, () => Play.Game.userData.countryCode != "");
             Assert.Equal("US", Play.Game.userData.countryCode);
@@ -158,6 +160,7 @@ public class ServiceTests
         }
         finally
         {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Environment.SetEnvironmentVariable("DEVICE_LOCATION", null);
             Environment.SetEnvironmentVariable("WWW_HOSTS", null);
         }
