@@ -321,7 +321,7 @@ public static class SceneBuilder
         GameObject root = Obj("Items", null, 0, 0, 18);
         ItemController items = root.AddComponent<ItemController>();
         items.percent = 50;
-        items.percents = new List<float> { 20, 40, 40 };
+        items.percents = new List<float> { 50, 30, 20 };
         items.maxItems = 3;
         foreach (ItemType type in new[] { ItemType.ExtraScore, ItemType.FireBall, ItemType.Shield })
         {

@@ -80,14 +80,14 @@ public class ItemController : MonoBehaviour
             currentItems++;
             GameManager.instance.SetAllStatus(AllStatus.CreateItem);
             int index = 0;
-            // Weighted pick over percents: with 50, 30 and 20, a roll of 65 selects index 1. The
-            // same index is used in itemObjectController, so both lists must line up. sumPercent
-            // is computed only in Start.
+            // Weighted pick over the items' own percents, which ApplyNewPercents deals out of
+            // percents: with 50, 30 and 20, a roll of 65 selects index 1. sumPercent is computed
+            // only in Start.
             chanceCreateObject = Random.Range(0, sumPercent);
             float cumulativePercent = 0f;
             for (int i = 0; i < percents.Count; i++)
             {
-                cumulativePercent += percents[i];
+                cumulativePercent += itemObjectController[i].percent;
                 if (chanceCreateObject <= cumulativePercent)
                 {
                     index = i;

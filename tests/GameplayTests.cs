@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using RProject;
 using UnityEngine;
@@ -92,8 +93,14 @@ public class GameplayTests
     [Fact]
     public void AnItemGivesItsBoostWithItsEffect()
     {
-        Play.Start();
+        Play.Start(beforeFirstFrame: () =>
+        {
+            PlayerPrefs.SetInt("indexNotEnough", (int)IndexItemNotEnough.Shield);
+            Play.Game.itemController.percent = 100;
+            Play.Game.itemController.percents = new List<float> { 100, 0, 0 };
+        });
         Play.Mission(1);
+        Assert.True(Play.Game.itemController.itemObjectController[(int)ItemType.Shield].gameObject.activeSelf);
         Play.Do("key LeftArrow");
         ItemObjectController item = Play.Game.itemController.itemObjectController[(int)ItemType.FireBall];
         item.gameObject.SetActive(true);
