@@ -263,7 +263,7 @@ public class PlayerController : CharacterController
                     // indexWin is 1 or 2; it is rerolled before the queue, so the guard above
                     // compares with the previous roll.
                     indexWin = UnityEngine.Random.Range(1, 3);
-                    if (anim.IsPlaying("Player01_Saukhisut_0" + indexWin))
+                    if (anim.IsPlaying("Player01_Saukhisut_01"))
                     {
                         anim.CrossFadeQueued("Player01_ChienThang_0" + indexWin, 0.15f, QueueMode.PlayNow);
                     }

@@ -131,12 +131,15 @@ public class GameplayTests
     {
         Play.Start();
         Play.Mission(1);
+        Random.InitState(1); // rolls the second win clip, queued after the looping post-kick clip
         Play.Do("key LeftArrow");
         Play.Kick(0, 1.85f);
         Play.Until(() => Play.Player.ballController.currentStatus == BallStatus.MovePhysic);
         Play.Do("click PauseButton PauseClick", "wait 1", "click Resume ResumeClick");
         Play.Until(() => Play.Game.currentStatus == GameStatus.FinishStep);
         Assert.Equal(BallStatus.Goal, Play.Player.ballController.currentStatus);
+        Assert.Equal(2, Play.Player.indexWin);
+        Assert.True(Play.Player.anim.IsPlaying("Player01_ChienThang_02"));
         string screen = Play.Do("show");
         Assert.Contains("Score: 1 - 0", screen);
         Assert.Matches("TypeGoalScore: (Wonderful \\+50|Perfect \\+100)", screen);
