@@ -59,11 +59,12 @@ public class EffectProgress : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Restarts the chosen particles and shows its trail for 2.5 s; a new call switches to the new
-    /// system without disabling the earlier trail.
+    /// Restarts the chosen particles and shows its trail for 2.5 s; a new call hides the earlier
+    /// system's trail and switches to the new system.
     /// </summary>
     void enableTrail(ParticleSystem tempParticles)
     {
+        temPar.gameObject.GetComponent<TrailRenderer>().enabled = false;
         temPar = tempParticles;
         parEnable = true;
         temPar.Stop();

@@ -434,11 +434,11 @@ public class GameManager : SingletonMono<GameManager>
 
     public void LoadGame()
     {
-        // With isLoadData off, all saved keys are wiped and the defaults in userData are kept.
+        // With isLoadData off, all saved keys are wiped, so the defaults in userData are kept and
+        // the not-enough index, item percents and boots are seeded as for a first start.
         if (!isLoadData)
         {
             PlayerPrefs.DeleteAll();
-            return;
         }
         if (PlayerPrefs.HasKey("countryCode"))
             userData.countryCode = PlayerPrefs.GetString("countryCode");

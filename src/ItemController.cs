@@ -65,8 +65,8 @@ public class ItemController : MonoBehaviour
 
     public void CreateItem()
     {
-        // An integer roll from 0 to 99 is compared with <=, so a roll of 0 passes even when
-        // percent is 0.
+        // An integer roll from 0 to 99 passes when below percent, so percent is the chance in
+        // a hundred.
         float chanceCreateObject = Random.Range(0, 100);
         foreach (ItemObjectController item in itemObjectController)
         {
@@ -75,7 +75,7 @@ public class ItemController : MonoBehaviour
         }
 
         // maxItems caps items per play, and PlayerReplay resets the count.
-        if (chanceCreateObject <= percent && currentItems < maxItems)
+        if (chanceCreateObject < percent && currentItems < maxItems)
         {
             currentItems++;
             GameManager.instance.SetAllStatus(AllStatus.CreateItem);

@@ -399,11 +399,11 @@ public class MainCharacterController : MonoBehaviour {
 
     /// <summary>
     /// Cancelling an active item gives one back to the inventory, even if some of its charges were
-    /// used.
+    /// used; one with no charges left is no longer active and gives nothing back.
     /// </summary>
     public void UnUseBoot( ItemType itemType)
     {
-        if( dicUsedBoots.ContainsKey(itemType))
+        if( dicUsedBoots.ContainsKey(itemType) && dicUsedBoots[itemType] > 0)
         {
             switch (itemType)
             {

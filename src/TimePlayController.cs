@@ -55,7 +55,7 @@ public class TimePlayController : MonoBehaviour
 
     /// <summary>
     /// Splits seconds into zero-padded hours, minutes and seconds. For example, 3725 gives "01",
-    /// "02" and "05" and returns "01:02:05".
+    /// "02" and "05" and returns "01:02:05"; under an hour h is empty and the hours are left out.
     /// </summary>
     public static string TimeToString(int inTime, out string h, out string m, out string s)
     {
@@ -63,7 +63,7 @@ public class TimePlayController : MonoBehaviour
         h = "";
         h += inTime / 3600 < 10 ? "0" : "";
         h += (inTime / 3600);
-        if (a != "00")
+        if (h != "00")
         {
             a += h + ":";
         }

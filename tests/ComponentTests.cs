@@ -44,8 +44,8 @@ public class ComponentTests
         clock.isVirtual = true;
         clock.Init(180);
         clock.SetMin(60);
-        Assert.Equal(new[] { "00", "00", "30" }, new[] { clock.lblHour.text, clock.lblMin.text, clock.lblSec.text });
-        Assert.Equal("00:00:59", TimePlayController.TimeToString(59, out _, out _, out _));
+        Assert.Equal(new[] { "", "00", "30" }, new[] { clock.lblHour.text, clock.lblMin.text, clock.lblSec.text });
+        Assert.Equal("00:59", TimePlayController.TimeToString(59, out _, out _, out _));
     }
 
     [Fact]
