@@ -56,21 +56,21 @@ public class BoostItemViewController : MonoBehaviour
         int amountInvenBoot = SingletonMono<GameManager>.instance.GetAmountInvenBoot(mytype);
         int amountActiveBoot = SingletonMono<GameManager>.instance.GetAmountActiveBoot(mytype);
         // All three buttons are hidden first so exactly one is visible after the checks below.
-        btnUse.SetActive(value: false);
-        btnUsed.SetActive(value: false);
-        btnBuy.SetActive(value: false);
+        btnUse.SetActive(false);
+        btnUsed.SetActive(false);
+        btnBuy.SetActive(false);
         // An active boost takes priority: the row shows Used even while inventory is left.
         if (amountActiveBoot != 0)
         {
-            btnUsed.SetActive(value: true);
+            btnUsed.SetActive(true);
         }
         else if (amountActiveBoot == 0 && amountInvenBoot != 0)
         {
-            btnUse.SetActive(value: true);
+            btnUse.SetActive(true);
         }
         else if (amountActiveBoot == 0 && amountInvenBoot == 0)
         {
-            btnBuy.SetActive(value: true);
+            btnBuy.SetActive(true);
         }
         // Shows the inventory count only, not the active count.
         lbAmount.text = " x " + amountInvenBoot;

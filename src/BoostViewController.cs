@@ -42,9 +42,9 @@ public class BoostViewController : MonoBehaviour
             {
                 SingletonMono<GameManager>.instance.mainCharacterController.BoostChange -= OnBoostChange;
             }
-            if (base.gameObject != null)
+            if (gameObject != null)
             {
-                UnityEngine.Object.DestroyImmediate(base.gameObject);
+                UnityEngine.Object.DestroyImmediate(gameObject);
             }
         }
     }

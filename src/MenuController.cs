@@ -39,9 +39,9 @@ public class MenuController : MonoBehaviour
         if (SingletonMono<GameManager>.instance.currentStatus != RProject.GameStatus.Menu)
         {
             SingletonMono<GameManager>.instance.StatusChange -= OnSttGameChange;
-            if (base.gameObject != null)
+            if (gameObject != null)
             {
-                Object.DestroyImmediate(base.gameObject);
+                Object.DestroyImmediate(gameObject);
             }
         }
     }
