@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using FileHelpers;
 using RProject;
 
 /// <summary>
@@ -43,11 +42,11 @@ public class PlayerController : CharacterController
     {
         switch (currentStatus)
         {
-            case RProject.PlayerStatus.Standing:
+            case PlayerStatus.Standing:
                 break;
-            case RProject.PlayerStatus.Running:
+            case PlayerStatus.Running:
                 break;
-            case RProject.PlayerStatus.MovingLeft:
+            case PlayerStatus.MovingLeft:
                 // Target x is currentLane * LANE_WIDTH; e.g. lane -1 with width 2 stops at x = -2.
                 // Overshoot is clamped by snapping to the exact lane position.
                 if (transform.localPosition.x > currentLane * RDefine.LANE_WIDTH)
@@ -59,7 +58,7 @@ public class PlayerController : CharacterController
                     transform.localPosition = new Vector3(currentLane * RDefine.LANE_WIDTH, transform.localPosition.y, transform.localPosition.z);
                 }
                 break;
-            case RProject.PlayerStatus.MovingRight:
+            case PlayerStatus.MovingRight:
                 if (transform.localPosition.x < currentLane * RDefine.LANE_WIDTH)
                 {
                     transform.Translate(new Vector3(speedChangeLane * Time.deltaTime, 0, 0));
@@ -88,13 +87,13 @@ public class PlayerController : CharacterController
     {
         // While penalised by the referee, a Running request is ignored; the run animation is
         // restored by FinishAnimation instead.
-        if (currentStatus == RProject.PlayerStatus.Amercement && status == RProject.PlayerStatus.Running)
+        if (currentStatus == PlayerStatus.Amercement && status == PlayerStatus.Running)
             return;
 
         // Once the match is decided, a late FinishKick must not override the Win or Lose pose.
-        if (currentStatus == RProject.PlayerStatus.Win || currentStatus == RProject.PlayerStatus.Lose)
+        if (currentStatus == PlayerStatus.Win || currentStatus == PlayerStatus.Lose)
         {
-            if (status == RProject.PlayerStatus.FinishKick)
+            if (status == PlayerStatus.FinishKick)
             {
                 return;
             }
@@ -103,31 +102,31 @@ public class PlayerController : CharacterController
 
         switch (currentStatus)
         {
-            case RProject.PlayerStatus.None:
+            case PlayerStatus.None:
                 break;
-            case RProject.PlayerStatus.Standing:
+            case PlayerStatus.Standing:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerIdle);
                 break;
-            case RProject.PlayerStatus.Running:
+            case PlayerStatus.Running:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerRun);
                 break;
-            case RProject.PlayerStatus.MovingLeft:
+            case PlayerStatus.MovingLeft:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerChangeLane);
                 // Both the generic and the side-specific change-lane events are raised, generic
                 // first.
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerChangeLaneLeft);
                 break;
-            case RProject.PlayerStatus.MovingRight:
+            case PlayerStatus.MovingRight:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerChangeLane);
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerChangeLaneRight);
                 break;
-            case RProject.PlayerStatus.Fall:
+            case PlayerStatus.Fall:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerBumpSoccer);
                 break;
-            case RProject.PlayerStatus.Kick:
+            case PlayerStatus.Kick:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerBeginKick);
                 break;
-            case RProject.PlayerStatus.KickDone:
+            case PlayerStatus.KickDone:
                 // The FireBall boot turns a normal kick into a super kick event, which
                 // EffectProgress maps to a different trail.
                 if (SingletonMono<GameManager>.instance.mainCharacterController.ActiveBoot(ItemType.FireBall))
@@ -139,22 +138,22 @@ public class PlayerController : CharacterController
                     SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerKickDone);
                 }
                 break;
-            case RProject.PlayerStatus.Lose:
+            case PlayerStatus.Lose:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerLose);
                 break;
-            case RProject.PlayerStatus.Win:
+            case PlayerStatus.Win:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerWin);
                 break;
-            case RProject.PlayerStatus.Slide:
+            case PlayerStatus.Slide:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerBumpWarter);
                 break;
-            case RProject.PlayerStatus.Amercement:
+            case PlayerStatus.Amercement:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerBumpReferee);
                 break;
-            case RProject.PlayerStatus.Revet:
+            case PlayerStatus.Revet:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerRevet);
                 break;
-            case RProject.PlayerStatus.LoseAmercement:
+            case PlayerStatus.LoseAmercement:
                 SingletonMono<GameManager>.instance.SetAllStatus(AllStatus.PlayerLose);
                 break;
             default:
@@ -174,45 +173,45 @@ public class PlayerController : CharacterController
     {
         switch (currentStatus)
         {
-            case RProject.PlayerStatus.Standing:
+            case PlayerStatus.Standing:
                 if (!anim.IsPlaying("Player01_Idle_01"))
                 {
                     transform.localScale = lastLocalScale;
                     anim.CrossFadeQueued("Player01_Idle_01", 0.2f, QueueMode.PlayNow);
-                    ballController.SetAnim(RProject.PlayerStatus.Standing);
+                    ballController.SetAnim(PlayerStatus.Standing);
                 }
                 break;
-            case RProject.PlayerStatus.Running:
+            case PlayerStatus.Running:
                 SetAnimRun();
                 break;
-            case RProject.PlayerStatus.MovingLeft:
+            case PlayerStatus.MovingLeft:
                 if (!anim.IsPlaying("Player01_QuaTrai_01"))
                 {
                     anim.wrapMode = WrapMode.Default;
                     anim.CrossFadeQueued("Player01_QuaTrai_01", 0.15f, QueueMode.PlayNow);
-                    ballController.SetAnim(RProject.PlayerStatus.MovingLeft);
+                    ballController.SetAnim(PlayerStatus.MovingLeft);
                 }
                 break;
-            case RProject.PlayerStatus.MovingRight:
+            case PlayerStatus.MovingRight:
                 if (!anim.IsPlaying("Player01_QuaPhai_01"))
                 {
                     transform.localScale = lastLocalScale;
                     anim.wrapMode = WrapMode.Default;
                     anim.CrossFadeQueued("Player01_QuaPhai_01", 0.15f, QueueMode.PlayNow);
-                    ballController.SetAnim(RProject.PlayerStatus.MovingRight);
+                    ballController.SetAnim(PlayerStatus.MovingRight);
                 }
                 break;
-            case RProject.PlayerStatus.Fall:
+            case PlayerStatus.Fall:
                 if (!anim.IsPlaying("Player01_Bidonnga_01_Phai"))
                 {
                     transform.localScale = lastLocalScale;
                     anim.wrapMode = WrapMode.Default;
                     anim.CrossFadeQueued("Player01_Bidonnga_01_Phai", 0.0f, QueueMode.PlayNow);
-                    ballController.SetAnim(RProject.PlayerStatus.Fall);
+                    ballController.SetAnim(PlayerStatus.Fall);
                 }
                 break;
-            case RProject.PlayerStatus.Kick:
-                if (!anim.IsPlaying(string.Concat("Player01_Sut_0", indexKick)))
+            case PlayerStatus.Kick:
+                if (!anim.IsPlaying("Player01_Sut_0" + indexKick))
                 {
                     transform.localScale = lastLocalScale;
 
@@ -221,20 +220,20 @@ public class PlayerController : CharacterController
                     // naming Player01_Sut_01 to Player01_Sut_05; the guard above checks the
                     // previous index.
                     indexKick = UnityEngine.Random.Range(1, 6);
-                    anim.CrossFadeQueued(string.Concat("Player01_Sut_0", indexKick), 0.0f, QueueMode.PlayNow);
-                    ballController.SetAnim(RProject.PlayerStatus.Kick);
+                    anim.CrossFadeQueued("Player01_Sut_0" + indexKick, 0.0f, QueueMode.PlayNow);
+                    ballController.SetAnim(PlayerStatus.Kick);
                 }
                 break;
-            case RProject.PlayerStatus.FinishKick:
+            case PlayerStatus.FinishKick:
                 if (!anim.IsPlaying("Player01_Saukhisut_01"))
                 {
                     transform.localScale = lastLocalScale;
                     anim.wrapMode = WrapMode.Loop;
                     anim.CrossFadeQueued("Player01_Saukhisut_01", 0.15f, QueueMode.PlayNow);
-                    ballController.SetAnim(RProject.PlayerStatus.FinishKick);
+                    ballController.SetAnim(PlayerStatus.FinishKick);
                 }
                 break;
-            case RProject.PlayerStatus.Lose:
+            case PlayerStatus.Lose:
                 if (!anim.IsPlaying("Player01_Thua_01"))
                 {
                     transform.localScale = lastLocalScale;
@@ -251,10 +250,10 @@ public class PlayerController : CharacterController
                         anim.CrossFadeQueued("Player01_Thua_01", 0.15f, QueueMode.CompleteOthers);
                     }
 
-                    ballController.SetAnim(RProject.PlayerStatus.Lose);
+                    ballController.SetAnim(PlayerStatus.Lose);
                 }
                 break;
-            case RProject.PlayerStatus.Win:
+            case PlayerStatus.Win:
                 if (!anim.IsPlaying("Player01_ChienThang_0" + indexWin))
                 {
                     transform.localScale = lastLocalScale;
@@ -271,10 +270,10 @@ public class PlayerController : CharacterController
                     {
                         anim.CrossFadeQueued("Player01_ChienThang_0" + indexWin, 0.15f, QueueMode.CompleteOthers);
                     }
-                    ballController.SetAnim(RProject.PlayerStatus.Win);
+                    ballController.SetAnim(PlayerStatus.Win);
                 }
                 break;
-            case RProject.PlayerStatus.Slide:
+            case PlayerStatus.Slide:
                 if (!anim.IsPlaying("Player01_Truotte_01"))
                 {
                     transform.localScale = lastLocalScale;
@@ -283,10 +282,10 @@ public class PlayerController : CharacterController
                     anim.CrossFadeQueued("Player01_Truotte_01", 0.0f, QueueMode.PlayNow);
 
 
-                    ballController.SetAnim(RProject.PlayerStatus.Slide);
+                    ballController.SetAnim(PlayerStatus.Slide);
                 }
                 break;
-            case RProject.PlayerStatus.Amercement:
+            case PlayerStatus.Amercement:
                 if (!anim.IsPlaying("Player01_Dungtrongtai_01"))
                 {
                     transform.localScale = lastLocalScale;
@@ -295,10 +294,10 @@ public class PlayerController : CharacterController
                     anim.wrapMode = WrapMode.Default;
                     anim.CrossFadeQueued("Player01_Dungtrongtai_01", 0.15f, QueueMode.PlayNow);
 
-                    ballController.SetAnim(RProject.PlayerStatus.Amercement);
+                    ballController.SetAnim(PlayerStatus.Amercement);
                 }
                 break;
-            case RProject.PlayerStatus.Revet:
+            case PlayerStatus.Revet:
                 if (!anim.IsPlaying("Player01_DunglainhinTT_01"))
                 {
                     transform.localScale = lastLocalScale;
@@ -307,20 +306,20 @@ public class PlayerController : CharacterController
                     anim.wrapMode = WrapMode.Default;
                     anim.CrossFadeQueued("Player01_DunglainhinTT_01", 0.0f, QueueMode.PlayNow);
 
-                    ballController.SetAnim(RProject.PlayerStatus.Revet);
+                    ballController.SetAnim(PlayerStatus.Revet);
 
                     // The main character is put to idle at the same moment the revet clip starts.
                     mainCharacterController.PlayerIdle();
                 }
                 break;
-            case RProject.PlayerStatus.LoseAmercement:
+            case PlayerStatus.LoseAmercement:
                 if (!anim.IsPlaying("Player01_Thatvong_01"))
                 {
                     transform.localScale = lastLocalScale;
 
                     anim.wrapMode = WrapMode.Default;
                     anim.CrossFadeQueued("Player01_Thatvong_01", 0.15f, QueueMode.PlayNow);
-                    ballController.SetAnim(RProject.PlayerStatus.LoseAmercement);
+                    ballController.SetAnim(PlayerStatus.LoseAmercement);
                 }
                 break;
             default:
@@ -340,7 +339,7 @@ public class PlayerController : CharacterController
 
             anim.wrapMode = WrapMode.Loop;
             anim.CrossFadeQueued("Player01_Chay_01", 0.15f, QueueMode.PlayNow);
-            ballController.SetAnim(RProject.PlayerStatus.Running);
+            ballController.SetAnim(PlayerStatus.Running);
         }
     }
 
@@ -353,7 +352,7 @@ public class PlayerController : CharacterController
     {
         currentLane = 0;
         lastLocalScale = transform.localScale;
-        SetStatus(RProject.PlayerStatus.Standing);
+        SetStatus(PlayerStatus.Standing);
 
         ballController.Init();
         SetAnimationSpeed(1f);
@@ -367,14 +366,14 @@ public class PlayerController : CharacterController
     /// </summary>
     public void MoveLeft()
     {
-        if (currentStatus == RProject.PlayerStatus.Running
-            || currentStatus == RProject.PlayerStatus.MovingLeft
-            || currentStatus == RProject.PlayerStatus.MovingRight)
+        if (currentStatus == PlayerStatus.Running
+            || currentStatus == PlayerStatus.MovingLeft
+            || currentStatus == PlayerStatus.MovingRight)
         {
             if (currentLane > RDefine.MIN_LANE)
             {
                 currentLane--;
-                SetStatus(RProject.PlayerStatus.MovingLeft);
+                SetStatus(PlayerStatus.MovingLeft);
             }
         }
     }
@@ -382,14 +381,14 @@ public class PlayerController : CharacterController
 
     public void MoveRight()
     {
-        if (currentStatus == RProject.PlayerStatus.Running
-            || currentStatus == RProject.PlayerStatus.MovingRight
-            || currentStatus == RProject.PlayerStatus.MovingLeft)
+        if (currentStatus == PlayerStatus.Running
+            || currentStatus == PlayerStatus.MovingRight
+            || currentStatus == PlayerStatus.MovingLeft)
         {
             if (currentLane < RDefine.MAX_LANE)
             {
                 currentLane++;
-                SetStatus(RProject.PlayerStatus.MovingRight);
+                SetStatus(PlayerStatus.MovingRight);
             }
         }
     }
@@ -400,50 +399,50 @@ public class PlayerController : CharacterController
     /// </summary>
     public void PlayerFall()
     {
-        if (currentStatus == RProject.PlayerStatus.Running
-            || currentStatus == RProject.PlayerStatus.MovingLeft
-            || currentStatus == RProject.PlayerStatus.MovingRight
-            || currentStatus == RProject.PlayerStatus.Kick)
+        if (currentStatus == PlayerStatus.Running
+            || currentStatus == PlayerStatus.MovingLeft
+            || currentStatus == PlayerStatus.MovingRight
+            || currentStatus == PlayerStatus.Kick)
         {
             if (mainCharacterController.ActiveBoot(ItemType.Shield))
             {
                 return;
             }
             mainCharacterController.PlayerFall();
-            SetStatus(RProject.PlayerStatus.Fall);
+            SetStatus(PlayerStatus.Fall);
         }
         
     }
 
     public void PlayerSlide()
     {
-        if (currentStatus == RProject.PlayerStatus.Running
-        || currentStatus == RProject.PlayerStatus.MovingLeft
-        || currentStatus == RProject.PlayerStatus.MovingRight
-        || currentStatus == RProject.PlayerStatus.Kick)
+        if (currentStatus == PlayerStatus.Running
+        || currentStatus == PlayerStatus.MovingLeft
+        || currentStatus == PlayerStatus.MovingRight
+        || currentStatus == PlayerStatus.Kick)
         {
             if (mainCharacterController.ActiveBoot(ItemType.Shield))
             {
                 return;
             }
             mainCharacterController.PlayerSlide();
-            SetStatus(RProject.PlayerStatus.Slide);
+            SetStatus(PlayerStatus.Slide);
         }
     }
 
     public void PlayerAmercement()
     {
-        if (currentStatus == RProject.PlayerStatus.Running
-            || currentStatus == RProject.PlayerStatus.MovingLeft
-            || currentStatus == RProject.PlayerStatus.MovingRight
-            || currentStatus == RProject.PlayerStatus.Kick)
+        if (currentStatus == PlayerStatus.Running
+            || currentStatus == PlayerStatus.MovingLeft
+            || currentStatus == PlayerStatus.MovingRight
+            || currentStatus == PlayerStatus.Kick)
         {
             if (mainCharacterController.ActiveBoot(ItemType.Shield))
             {
                 return;
             }
             mainCharacterController.PlayerAmercement();
-            SetStatus(RProject.PlayerStatus.Amercement);
+            SetStatus(PlayerStatus.Amercement);
         }
     }
 
@@ -455,7 +454,7 @@ public class PlayerController : CharacterController
     {
 
         SetAnimationSpeed(1.0f);
-        if (currentStatus == RProject.PlayerStatus.Kick)
+        if (currentStatus == PlayerStatus.Kick)
         {
             this.positionHit = positionHit;
             this.values = values;
@@ -466,11 +465,11 @@ public class PlayerController : CharacterController
 
     public void Kick()
     {
-        if (currentStatus == RProject.PlayerStatus.Running
-            || currentStatus == RProject.PlayerStatus.MovingLeft
-            || currentStatus == RProject.PlayerStatus.MovingRight)
+        if (currentStatus == PlayerStatus.Running
+            || currentStatus == PlayerStatus.MovingLeft
+            || currentStatus == PlayerStatus.MovingRight)
         {
-            SetStatus(RProject.PlayerStatus.Kick);
+            SetStatus(PlayerStatus.Kick);
             SingletonMono<GuiManager>.instance.mainUIController.EnableBall(true);
         }
     }
@@ -482,7 +481,7 @@ public class PlayerController : CharacterController
     {
         ballController.SetOptionAfterKick(positionHit, values);
         ballController.KickDone(currentLane);
-        SetStatus(RProject.PlayerStatus.KickDone);
+        SetStatus(PlayerStatus.KickDone);
     }
 
     /// <summary>
@@ -492,28 +491,28 @@ public class PlayerController : CharacterController
     {
         switch (status)
         {
-            case RProject.PlayerStatus.MovingLeft:
+            case PlayerStatus.MovingLeft:
                 SetAnimRun();
                 break;
-            case RProject.PlayerStatus.MovingRight:
+            case PlayerStatus.MovingRight:
                 SetAnimRun();
                 break;
-            case RProject.PlayerStatus.Fall:
+            case PlayerStatus.Fall:
                 SingletonMono<GameManager>.instance.PlayerLose();
                 break;
-            case RProject.PlayerStatus.Kick:
-                SetStatus(RProject.PlayerStatus.FinishKick);
+            case PlayerStatus.Kick:
+                SetStatus(PlayerStatus.FinishKick);
                 break;
-            case RProject.PlayerStatus.Slide:
+            case PlayerStatus.Slide:
                 SingletonMono<GameManager>.instance.PlayerLose();
                 break;
-            case RProject.PlayerStatus.Amercement:
+            case PlayerStatus.Amercement:
                 SetAnimRun();
 
                 // After a referee penalty the run resumes at 80% speed.
                 SetAnimationSpeed(0.8f);
                 break;
-            case RProject.PlayerStatus.Revet:
+            case PlayerStatus.Revet:
                 SingletonMono<GameManager>.instance.PlayerLoseAmercement();
                 break;
         }
@@ -521,7 +520,7 @@ public class PlayerController : CharacterController
 
     public bool isAlive()
     {
-        return currentStatus != RProject.PlayerStatus.Lose;
+        return currentStatus != PlayerStatus.Lose;
     }
 
     /// <summary>
@@ -532,7 +531,7 @@ public class PlayerController : CharacterController
         currentLane = 0;
         transform.localPosition = Vector3.zero;
         lastLocalScale = transform.localScale;
-        SetStatus(RProject.PlayerStatus.Standing);
+        SetStatus(PlayerStatus.Standing);
         ballController.PlayerRevive();
         SetAnimationSpeed(1.0f);
     }
@@ -541,11 +540,11 @@ public class PlayerController : CharacterController
     {
         if (isWin)
         {
-            SetStatus(RProject.PlayerStatus.Win);
+            SetStatus(PlayerStatus.Win);
         }
         else
         {
-            SetStatus(RProject.PlayerStatus.Lose);
+            SetStatus(PlayerStatus.Lose);
         }
     }
 
