@@ -64,7 +64,7 @@ public class ItemObjectController : MonoBehaviour
     /// Any collider entering the trigger grants the item's boost with count number. HardMode and
     /// unknown types grant nothing, and the item hides itself in every case.
     /// </summary>
-    void OnTriggerEnter(Collider orther)
+    void OnTriggerEnter(Collider other)
     {
         switch (itemType)
         {

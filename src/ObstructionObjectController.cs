@@ -39,18 +39,18 @@ public class ObstructionObjectController : MonoBehaviour
     /// </summary>
     void DetectScore()
     {
-        Vector3 xxx = SingletonMono<GameManager>.instance.mainCharacterController.playerController.transform.position - transform.position;
+        Vector3 toPlayer = SingletonMono<GameManager>.instance.mainCharacterController.playerController.transform.position - transform.position;
 
         switch (currentEnemyDetectScore)
         {
             case EnemyDetectScore.None:
-                if( xxx.magnitude <= rangeGood && Vector3.Angle( xxx, -Vector3.forward) <= angle)
+                if( toPlayer.magnitude <= rangeGood && Vector3.Angle( toPlayer, -Vector3.forward) <= angle)
                 {
                     currentEnemyDetectScore = EnemyDetectScore.Good;
                 }
                 break;
             case EnemyDetectScore.Good:
-                if( xxx.magnitude <= rangePerfect && Vector3.Angle(xxx, -Vector3.forward) <= angle)
+                if( toPlayer.magnitude <= rangePerfect && Vector3.Angle(toPlayer, -Vector3.forward) <= angle)
                 {
                     currentEnemyDetectScore = EnemyDetectScore.Perfect;
                 }

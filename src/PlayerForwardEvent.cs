@@ -13,8 +13,8 @@ public class PlayerForwardEvent : MonoBehaviour
         if (other.gameObject.layer == LayerMask.NameToLayer("Enemy"))
         {
             // The EnemyController sits on the collider's parent; dead enemies are ignored.
-            EnemyController temp = other.transform.parent.gameObject.GetComponent<EnemyController>();
-            if (temp != null && temp.isAlive())
+            EnemyController enemy = other.transform.parent.gameObject.GetComponent<EnemyController>();
+            if (enemy != null && enemy.isAlive())
             {
                 playerController.PlayerFall();
             }
@@ -27,10 +27,10 @@ public class PlayerForwardEvent : MonoBehaviour
         {
             // The referee is told first, then the player; without a RefereeController nothing
             // happens.
-            RefereeController temp = other.gameObject.GetComponent<RefereeController>();
-            if (temp != null)
+            RefereeController referee = other.gameObject.GetComponent<RefereeController>();
+            if (referee != null)
             {
-                temp.PlayerAmercement();
+                referee.PlayerAmercement();
                 playerController.PlayerAmercement();
             }
         }

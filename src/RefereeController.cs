@@ -26,9 +26,9 @@ public class RefereeController : CharacterController
 	/// </summary>
 	private void DetectScore ()
 	{
-	        Vector3 nguoiChoi = SingletonMono<GameManager>.instance.mainCharacterController.playerController
+	        Vector3 playerPosition = SingletonMono<GameManager>.instance.mainCharacterController.playerController
 	            .transform.position;
-	        Vector3 toVector = nguoiChoi - transform.position;
+	        Vector3 toVector = playerPosition - transform.position;
 	        switch (currentEnemyDetectScore)
 	        {
 	            case EnemyDetectScore.None:

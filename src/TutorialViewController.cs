@@ -101,11 +101,11 @@ public class TutorialViewController : MonoBehaviour
     }
 
     
-    void OnDrag(Vector2 deltal)
+    void OnDrag(Vector2 delta)
     {
         // Drag deltas add up. More than 100 units of horizontal travel counts as a swipe, and then
         // the total resets. A left swipe advances only step 0, and a right swipe only step 1.
-        lastDragPos += deltal;
+        lastDragPos += delta;
         if (lastDragPos.x > 100)
         {
             if(SingletonMono<TutorialManager>.instance.stepTuto == 1)

@@ -24,10 +24,10 @@ public class WarningObjectController : MonoBehaviour {
     /// </summary>
     public void UpdatePosition(Vector3 position)
     {
-        Vector3 vtt = SingletonMono<GameManager>.instance.mainCharacterController.cameraController._camera.GetComponent<Camera>().WorldToScreenPoint(position);
-        vtt = SingletonMono<GuiManager>.instance.uICamera.GetComponent<Camera>().ScreenToWorldPoint(vtt);
-        vtt.z = 0;
-        gameObject.transform.position = vtt;
+        Vector3 worldPos = SingletonMono<GameManager>.instance.mainCharacterController.cameraController._camera.GetComponent<Camera>().WorldToScreenPoint(position);
+        worldPos = SingletonMono<GuiManager>.instance.uICamera.GetComponent<Camera>().ScreenToWorldPoint(worldPos);
+        worldPos.z = 0;
+        gameObject.transform.position = worldPos;
     }
 
     public void SetColor(Color color)
