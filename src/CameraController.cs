@@ -125,7 +125,6 @@ public class CameraController : MonoBehaviour
 	void Rot()
 	{
 		Vector3 targetRot = SingletonMono<GameManager>.instance.teamBController.goalController.transform.position - transform.position;
-		var alpha = Vector3.Angle(targetRot,transform.forward);
 		toTarget = Quaternion.LookRotation(targetRot);
 		status = CameraStatus.Rotate;
 	}

@@ -447,13 +447,13 @@ public class GameManager : SingletonMono<GameManager>
             userData.countryState = PlayerPrefs.GetString("countryState");
 
         if (PlayerPrefs.HasKey("isEnableMusic"))
-            userData.isEnableMusic = PlayerPrefs.GetInt("isEnableMusic") == 1 ? true : false;
+            userData.isEnableMusic = PlayerPrefs.GetInt("isEnableMusic") == 1;
 
         if (PlayerPrefs.HasKey("isEnableSound"))
-            userData.isEnableSound = PlayerPrefs.GetInt("isEnableSound") == 1 ? true : false;
+            userData.isEnableSound = PlayerPrefs.GetInt("isEnableSound") == 1;
 
         if (PlayerPrefs.HasKey("isTutorialDone"))
-            userData.isTutorialDone = PlayerPrefs.GetInt("isTutorialDone") == 1 ? true : false;
+            userData.isTutorialDone = PlayerPrefs.GetInt("isTutorialDone") == 1;
 
         if (PlayerPrefs.HasKey("bestScore"))
             userData.bestScore = PlayerPrefs.GetInt("bestScore");
@@ -571,7 +571,7 @@ public class GameManager : SingletonMono<GameManager>
     {
         //kiem tra cup va achievement
         currentScore = SingletonMono<GuiManager>.instance.mainUIController.GetPlayerScore();
-        currentLevelCup = ConfigManager.instance.configLevelCup.DetectLevelCup(currentScore); ;
+        currentLevelCup = ConfigManager.instance.configLevelCup.DetectLevelCup(currentScore);
         if (userData.bestScore < currentScore)
         {
             ResultViewController.bestScoreOld = userData.bestScore;
@@ -584,7 +584,7 @@ public class GameManager : SingletonMono<GameManager>
             {
                 if (PlayGameServices.isSignedIn())
                 {
-                    if ((int)bestLevelCup < (int)LevelCup.Total)
+                    if (bestLevelCup < LevelCup.Total)
                     {
                         // Unlocks cups strictly below the reached cup. With bestLevelCup at index
                         // 3, indices 0, 1 and 2 are unlocked.
@@ -629,7 +629,7 @@ public class GameManager : SingletonMono<GameManager>
 
         }
         //Kiểm tra rồi mở = cup hiện tại
-        if ((int)bestLevelCup < (int)LevelCup.Total)
+        if (bestLevelCup < LevelCup.Total)
         {
             // Runs whether or not there is a new best, a connection or a sign-in. It marks every
             // cup below bestLevelCup as unlocked. Entries already set to 1 by the block above are

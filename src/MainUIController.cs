@@ -107,8 +107,8 @@ public class MainUIController : MonoBehaviour
 		if (ball.gameObject.activeSelf) {
 			// Maps the ball from the game camera to screen space and then into the UI camera's
 			// world, so the overlay sprite follows the 3D ball.
-			Vector3 worldPos = SingletonMono<GameManager>.instance.mainCharacterController.cameraController._camera.GetComponent<Camera> ().WorldToScreenPoint (SingletonMono<GameManager>.instance.mainCharacterController.playerController.ballController.myCollider.transform.position);
-			worldPos = SingletonMono<GuiManager>.instance.uICamera.GetComponent<Camera> ().ScreenToWorldPoint (worldPos);
+			Vector3 worldPos = SingletonMono<GameManager>.instance.mainCharacterController.cameraController._camera.WorldToScreenPoint (SingletonMono<GameManager>.instance.mainCharacterController.playerController.ballController.myCollider.transform.position);
+			worldPos = SingletonMono<GuiManager>.instance.uICamera.ScreenToWorldPoint (worldPos);
 			// z is cleared so the sprite sits on the UI plane instead of at the camera's depth.
 			worldPos.z = 0;
 			ball.transform.position = worldPos;
@@ -142,7 +142,7 @@ public class MainUIController : MonoBehaviour
                 }
             case "Exit":
                 {
-                    UnityEngine.Application.Quit();
+                    Application.Quit();
                     break;
                 }
         }

@@ -137,8 +137,7 @@ public class RefereeController : CharacterController
 	}
 	public void SetAnim ()
 	{
-		RefereeStatus status = currentStatus;
-		switch (status) {
+		switch (currentStatus) {
 
 			case RefereeStatus.Standing:
 			{

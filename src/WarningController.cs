@@ -63,8 +63,7 @@ public class WarningController : MonoBehaviour {
     public GameObject Spawn(int ID, Vector3 position)
     {
         // ID indexes poolItems, so Warning values must match that list's order.
-        Transform trans = spawnPool.Spawn(poolItems[ID].transform, position, poolItems[ID].transform.rotation).transform;
-        return trans.gameObject;
+        return spawnPool.Spawn(poolItems[ID].transform, position, poolItems[ID].transform.rotation).gameObject;
     }
     public void Despawn(GameObject obj)
     {

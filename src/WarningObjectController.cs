@@ -24,8 +24,8 @@ public class WarningObjectController : MonoBehaviour {
     /// </summary>
     public void UpdatePosition(Vector3 position)
     {
-        Vector3 worldPos = SingletonMono<GameManager>.instance.mainCharacterController.cameraController._camera.GetComponent<Camera>().WorldToScreenPoint(position);
-        worldPos = SingletonMono<GuiManager>.instance.uICamera.GetComponent<Camera>().ScreenToWorldPoint(worldPos);
+        Vector3 worldPos = SingletonMono<GameManager>.instance.mainCharacterController.cameraController._camera.WorldToScreenPoint(position);
+        worldPos = SingletonMono<GuiManager>.instance.uICamera.ScreenToWorldPoint(worldPos);
         worldPos.z = 0;
         gameObject.transform.position = worldPos;
     }
