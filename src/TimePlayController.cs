@@ -30,25 +30,25 @@ public class TimePlayController : MonoBehaviour
         convertTime = time;
     }
 
-    public void SetMin(float min)
+    public void SetMin(float seconds)
     {
         string hou = "";
-        string min2 = "";
+        string min = "";
         string sec = "";
 
         if (isVirtual)
         {
             // Virtual mode scales real seconds to a fixed length. With convertTime 180 and fixTime
             // 90, 60 seconds shows as 30. Init must set a nonzero convertTime first.
-            currentTime = min * fixTime / convertTime;
-            TimeToString((int)currentTime, out hou, out min2, out sec);
+            currentTime = seconds * fixTime / convertTime;
+            TimeToString((int)currentTime, out hou, out min, out sec);
         }
         else
         {
-            TimeToString((int)min, out hou, out min2, out sec);
+            TimeToString((int)seconds, out hou, out min, out sec);
         }
 
-        lblMin.text = min2;
+        lblMin.text = min;
         lblSec.text = sec;
         lblHour.text = hou;
     }
