@@ -130,6 +130,7 @@ public class ServiceTests
         int port = FreePort();
         using GeocoderServer geocoder = new GeocoderServer(port);
         Environment.SetEnvironmentVariable("WWW_HOSTS", "maps.googleapis.com=127.0.0.1:" + port);
+        CultureInfo culture = CultureInfo.CurrentCulture;
         try
         {
             Environment.SetEnvironmentVariable("DEVICE_LOCATION", "34.05,-118.25");
@@ -160,7 +161,7 @@ public class ServiceTests
         }
         finally
         {
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            CultureInfo.CurrentCulture = culture;
             Environment.SetEnvironmentVariable("DEVICE_LOCATION", null);
             Environment.SetEnvironmentVariable("WWW_HOSTS", null);
         }
